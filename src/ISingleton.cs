@@ -1,0 +1,6 @@
+/// <summary>
+/// 单例基类
+/// </summary>
+public class ISingleton
+{
+}
