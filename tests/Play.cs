@@ -1,0 +1,30 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine's state is static, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game on the example's scenes with a given save, as the program does.</summary>
+static class Play
+{
+    public static gameManage Start(params (string key, object value)[] save)
+    {
+        Engine.Reset();
+        foreach (var (key, value) in save)
+        {
+            if (value is float f) PlayerPrefs.SetFloat(key, f);
+            else PlayerPrefs.SetInt(key, (int)value);
+        }
+        Scenes.Start();
+        Engine.Wait(2);
+        return gameManage.Instance;
+    }
+
+    public static void Do(params string[] commands)
+    {
+        foreach (string command in commands) Program.Command(command);
+    }
+
+    public static int Count(string name) => Engine.objects.Count(g => g.name == name);
+}
