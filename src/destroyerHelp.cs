@@ -21,7 +21,7 @@ public class destroyerHelp : MonoBehaviour
         speedUp();
         // The first attack comes one cooldown after begin.
         timeTemp = Time.time + atkCD;
-        timeTemp2 = Time.time;
+        timeTemp2 = atkCD;
         transform.LookAt(new Vector3(0, transform.position.y, 0));
         bodyCheck(helperCount);
         weaponCheck();

@@ -218,6 +218,7 @@ public class gameManage : SingletonMonoBehavior<gameManage>
         GameObject[] destroyerHelp = GameObject.FindGameObjectsWithTag("destroyerHelp");
         foreach(GameObject sstemp in destroyerHelp)
         {
+            sstemp.GetComponent<destroyerHelp>().stop(s);
         }
     }
 
@@ -309,8 +310,8 @@ public class gameManage : SingletonMonoBehavior<gameManage>
 
     public void addHelperBtn()
     {
-        // Costs piece_helperUpgrade times the new helper count.
-        if (buyCanDO(piece_helperUpgrade * (helperCount+1)))
+        // Costs the price shown for the next helper.
+        if (buyCanDO(pieceCount(piece_helperUpgrade, helperCount)))
         {
             GameObject helper = null;
             if (helperCount < hpoint.Length)
@@ -356,7 +357,7 @@ public class gameManage : SingletonMonoBehavior<gameManage>
         }
         else
         {
-            if (buyCanDO(piece_powerUpgrade * (levelAtk+1)))
+            if (buyCanDO(pieceCount(piece_powerUpgrade, levelAtk)))
             {
 
                 levelAtk += countUp;
@@ -379,7 +380,7 @@ public class gameManage : SingletonMonoBehavior<gameManage>
 
     public void speedUpBtn()
     {
-        if (buyCanDO(piece_speedUpgrade * (speedHelperLevel + 1)))
+        if (buyCanDO(pieceCount(piece_speedUpgrade, speedHelperLevel)))
         {
             speedHelperLevel++;
             PlayerPrefs.SetInt("speedHelperLevel", speedHelperLevel);

@@ -5,9 +5,6 @@ using Xunit;
 
 public class GameTests
 {
-    static string[] Prices(gameManage gm) =>
-        new[] { gm.piece_powerUpgradeText.text, gm.piece_helperUpgradeText.text, gm.piece_speedUpgradeText.text };
-
     [Fact]
     public void FreshSaveStartsAtTheFirstCar()
     {
@@ -16,7 +13,7 @@ public class GameTests
         Assert.Equal("0", gm.coinText.text);
         Assert.Equal("20", gm.carHpText.text);
         Assert.Equal("2级解锁新车", gm.unlockText.text);
-        Assert.Equal(new[] { "15", "30", "22" }, Prices(gm));
+        Assert.Equal(new[] { "15", "30", "22" }, Play.Prices(gm));
         Assert.Equal(1, Play.Count("car-1"));
         Assert.Equal(1, PlayerPrefs.GetInt("level"));
     }
@@ -30,7 +27,7 @@ public class GameTests
         Assert.Equal("500", gm.coinText.text);
         Assert.Equal(1, Play.Count("car-2"));
         Assert.Equal("3级解锁新车", gm.unlockText.text);
-        Assert.Equal(new[] { "30", "90", "45" }, Prices(gm));
+        Assert.Equal(new[] { "30", "90", "45" }, Play.Prices(gm));
         Assert.All(GameObject.FindGameObjectsWithTag("destroyerHelp"), h => Assert.Equal(0.75f, h.GetComponent<destroyerHelp>().speed));
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("destroyerHelp").Length);
         float hp = float.Parse(gm.carHpText.text);
@@ -68,13 +65,7 @@ public class GameTests
         gameManage gm = Play.Start();
         Play.Do("tap 2");
         Assert.Equal(4, Play.Count("coin"));
-        bool label = false;
-        for (int i = 0; i < 150 && !label; i++)
-        {
-            Engine.Frame();
-            label = Engine.objects.Any(g => g.GetComponent<Text>()?.text == "+1");
-        }
-        Assert.True(label);
+        Assert.True(Play.Until(() => Engine.objects.Any(g => g.GetComponent<Text>()?.text == "+1")));
         Play.Do("wait 2");
         Assert.Equal(0, Play.Count("coin"));
         Assert.Equal("4", gm.coinText.text);

@@ -27,4 +27,14 @@ static class Play
     }
 
     public static int Count(string name) => Engine.objects.Count(g => g.name == name);
+
+    /// <summary>Runs frames until the condition holds, for at most ten seconds.</summary>
+    public static bool Until(System.Func<bool> condition)
+    {
+        for (int i = 0; i < 500 && !condition(); i++) Engine.Frame();
+        return condition();
+    }
+
+    public static string[] Prices(gameManage gm) =>
+        new[] { gm.piece_powerUpgradeText.text, gm.piece_helperUpgradeText.text, gm.piece_speedUpgradeText.text };
 }
