@@ -50,6 +50,7 @@ public class SDKManager : MonoBehaviour
         {
             using (AndroidJavaClass jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
+                ao = jo.GetStatic<AndroidJavaObject>("currentActivity");
             }
         }
     }

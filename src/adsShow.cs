@@ -12,7 +12,10 @@ public class adsShow : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        // One free special car for each load of the scene.
+        freeCoinAdsDO = true;
+        StartCoroutine(ads());
+        StartCoroutine(freeCoinBtnCheck());
     }
 
     IEnumerator ads()
@@ -55,6 +58,7 @@ public class adsShow : MonoBehaviour
 
     public void ShowRewardAD()
     {
+        SDKManager.GetInstance().AdShowRequest_Unity(5);
     }
 
     /// <summary>
