@@ -78,6 +78,7 @@ public class gameManage : SingletonMonoBehavior<gameManage>
     // Start is called before the first frame update
     void Start()
     {
+        soundState = PlayerPrefs.GetInt("Sound", 1);
         SingletonMonoBehavior<soundResources>.Instance.ChangeBtnState();
         SingletonMonoBehavior<soundResources>.Instance.ChangeBgVolume();
 

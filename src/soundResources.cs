@@ -10,9 +10,8 @@ public class soundResources : SingletonMonoBehavior<soundResources> {
         // The clip is stored even when sound is off, so a later PlayAudioClip call plays the last
         // requested clip.
         clip = (AudioClip)Resources.Load("sounds/" + str, typeof(AudioClip));
-        // With the "Sound" key unset, GetInt returns 0 here, so effects stay silent until the
-        // player turns sound on; ChangeBgVolume and ChangeBtnState default to 1 instead.
-        if (PlayerPrefs.GetInt("Sound") == 1) {
+        // Sound defaults to 1 when unset, as in ChangeBgVolume and ChangeBtnState.
+        if (PlayerPrefs.GetInt("Sound", 1) == 1) {
             PlayAudioClip();
         }
     }
@@ -35,7 +34,7 @@ public class soundResources : SingletonMonoBehavior<soundResources> {
 
     public void OnBtnSoundClick() {
         // The toggle direction comes from gameManage.soundState, not from PlayerPrefs, so both
-        // must hold the same value.
+        // must hold the same value; gameManage.Start sets it from the saved setting.
         if (gameManage.soundState == 1) {
             gameManage.soundState = 0;
             on.SetActive(false);
