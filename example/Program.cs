@@ -104,7 +104,7 @@ public static class Program
             .Where(p => p.Item1.activeSelf).Select(p => p.Item2);
         return FormattableString.Invariant($"[game] {gm.scoreLevelText.text} | coins {gm.coinText.text} | car {car?.name ?? "-"} hp {gm.carHpText.text} ({gm.carHpSlider.value:P0}) height {Height():F2} | {gm.unlockText.text}\n")
             + $"  power {Price(gm.piece_powerUpgradeText)}, helper {Price(gm.piece_helperUpgradeText)}, speed {Price(gm.piece_speedUpgradeText)}"
-            + $" | helpers {GameObject.FindGameObjectsWithTag("destroyerHelp").Length} | sound {(soundResources.Instance.on.activeSelf ? "on" : "off")}"
+            + $" | helpers {GameObject.FindGameObjectsWithTag("destroyerHelp").Length} | sound {(soundResources.Instance.on.activeSelf ? "on" : "off")}, music {(soundResources.Instance.bg.enabled ? "on" : "off")}"
             + $" | panels: {string.Join(", ", panels.DefaultIfEmpty("none"))}";
     }
 

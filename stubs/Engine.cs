@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using com.unity3d.player;
 
 namespace UnityEngine
 {
@@ -59,17 +58,6 @@ namespace UnityEngine
         public static void Wait(float seconds)
         {
             for (float t = 0; t < seconds - step / 2; t += step) Frame();
-        }
-
-        /// <summary>Destroys everything, kept objects too, and starts the clock and the save anew.</summary>
-        public static void Reset()
-        {
-            foreach (GameObject g in objects.ToList()) Destroy(g);
-            routines.Clear();
-            doomed.Clear();
-            frame = 0;
-            PlayerPrefs.Open(null);
-            UnityPlayer.quit = false;
         }
 
         public static void Frame()

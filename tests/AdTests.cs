@@ -42,13 +42,13 @@ public class AdTests
         GameObject tip = GameObject.FindObjectOfType<adsShow>().adsTisUI;
         Play.Do("wait 26");
         Assert.True(Play.Until(() => tip.activeSelf));
-        Assert.InRange(Time.time, 29f, 29.1f);
+        Assert.InRange(Time.time - Play.started, 29f, 29.1f);
         Assert.True(Play.Until(() => !tip.activeSelf));
-        Assert.InRange(Time.time, 30f, 30.1f);
+        Assert.InRange(Time.time - Play.started, 30f, 30.1f);
         Play.Start(("scoreLevel", 4));
         tip = GameObject.FindObjectOfType<adsShow>().adsTisUI;
         Assert.True(Play.Until(() => tip.activeSelf));
-        Assert.InRange(Time.time, 9f, 9.1f);
+        Assert.InRange(Time.time - Play.started, 9f, 9.1f);
     }
 
     [Fact]

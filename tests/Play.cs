@@ -8,15 +8,19 @@ using Xunit;
 /// <summary>Starts the game on the example's scenes with a given save, as the program does.</summary>
 static class Play
 {
+    /// <summary>The time at which the game scene was last loaded.</summary>
+    public static float started;
+
     public static gameManage Start(params (string key, object value)[] save)
     {
-        Engine.Reset();
+        PlayerPrefs.DeleteAll();
         foreach (var (key, value) in save)
         {
             if (value is float f) PlayerPrefs.SetFloat(key, f);
             else PlayerPrefs.SetInt(key, (int)value);
         }
         Scenes.Start();
+        started = Time.time;
         Engine.Wait(2);
         return gameManage.Instance;
     }
