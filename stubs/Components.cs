@@ -25,21 +25,17 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1;
-        public bool useGravity = true;
-        public Vector3 velocity, angularVelocity;
-        Vector3 force, torque;
+        Vector3 velocity, angularVelocity, force, torque;
 
         public void AddForce(Vector3 f) => force += f;
         public void AddRelativeForce(Vector3 f) => force += transform.rotation * f;
         public void AddTorque(Vector3 t) => torque += t;
 
-        /// <summary>One fixed step: a force changes the velocity by force × step ÷ mass.</summary>
+        /// <summary>One fixed step with gravity: a force changes the velocity by force × step ÷ mass, mass 1.</summary>
         internal void Step()
         {
-            if (useGravity) velocity += new Vector3(0, -9.81f, 0) * Time.deltaTime;
-            velocity += force * (Time.deltaTime / mass);
-            angularVelocity += torque * (Time.deltaTime / mass);
+            velocity += (new Vector3(0, -9.81f, 0) + force) * Time.deltaTime;
+            angularVelocity += torque * Time.deltaTime;
             force = torque = Vector3.zero;
             transform.position += velocity * Time.deltaTime;
             float angle = angularVelocity.magnitude * Time.deltaTime;
