@@ -134,8 +134,9 @@ namespace UnityEngine
 
         static void Physics()
         {
-            foreach (Rigidbody rb in Active().Select(g => g.GetComponent<Rigidbody>()).Where(rb => rb != null)) rb.Step();
-            List<BoxCollider> colliders = Active().SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled).ToList();
+            List<GameObject> active = Active();
+            foreach (Rigidbody rb in active.Select(g => g.GetComponent<Rigidbody>()).Where(rb => rb != null)) rb.Step();
+            List<BoxCollider> colliders = active.SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled).ToList();
             var now = new HashSet<(int, int)>();
             for (int i = 0; i < colliders.Count; i++)
             {
