@@ -21,7 +21,7 @@ public class SDKManager : MonoBehaviour
     {
         if (instance == null)
         {
-            instance = new SDKManager();
+            instance = new GameObject("SDKManager").AddComponent<SDKManager>();
 
         }
         return instance;

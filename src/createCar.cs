@@ -17,7 +17,7 @@ public class createCar : SingletonMonoBehavior<createCar>
     {
         if (carTemp)
         {
-            Destroy(carTemp);
+            DestroyImmediate(carTemp);
         }
         int carTempNum = level;
         // Levels past carCount reuse a random car from 1 to carCount. Range's int upper bound is
@@ -57,7 +57,7 @@ public class createCar : SingletonMonoBehavior<createCar>
     public void newMesh(GameObject objPoint)
     {
         objPoint.AddComponent<ModelMeshEditor>();
-        obj = objPoint.GetComponent<MeshFilter>().mesh;
+        obj = objPoint.GetComponent<MeshFilter>().sharedMesh;
         objPoint.GetComponent<MeshFilter>().mesh = CreateMesh();
         objPoint.GetComponent<ModelMeshEditor>().begin();
         gameManage.Instance.mme.Add(objPoint.GetComponent<ModelMeshEditor>());
@@ -82,7 +82,7 @@ public class createCar : SingletonMonoBehavior<createCar>
     {
         if (carTemp)
         {
-            Destroy(carTemp);
+            DestroyImmediate(carTemp);
         }
         carTemp = Instantiate(Resources.Load("car/carSpecial") as GameObject, carPoint.position, carPoint.rotation) as GameObject;
         carCheck();

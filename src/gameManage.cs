@@ -149,9 +149,9 @@ public class gameManage : SingletonMonoBehavior<gameManage>
         else
         {
             // carHpTemp is already reduced, so the platform moves toward downPosYMAX by count over
-            // the remaining hp. For example, downPosY 2, max 0, remaining 50 and count 10 give
-            // 1.6.
-            downPosY -= (downPosY - downPosYMAX) / carHpTemp * count;
+            // the hp before the hit. For example, downPosY 2, max 0, hp 50 before and count 10
+            // give 1.6.
+            downPosY -= (downPosY - downPosYMAX) / (carHpTemp + count) * count;
             destroyPlatform.Instance.down(downPosY);
             // One coin is spawned per whole point of damage.
             createCoinObj(Mathf.FloorToInt(count));
@@ -264,9 +264,9 @@ public class gameManage : SingletonMonoBehavior<gameManage>
         mme.Clear();
         Transform temp1 = Instantiate(Resources.Load("fxBreak") as GameObject, new Vector3(0, 0, 0), Quaternion.identity).transform;
 
-        // Reaching the unlock score advances level and shows the new car next. Otherwise a random
-        // unlocked car is shown.
-        if (scoreLevel >= carUnlockLevel[level])
+        // Reaching the unlock score advances level, up to the table's last entry, and shows the new
+        // car next. Otherwise a random unlocked car is shown.
+        if (level + 1 < carUnlockLevel.Length && scoreLevel >= carUnlockLevel[level])
         {
             level++;
             levelTemp = level;

@@ -46,6 +46,7 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh;
+        public Mesh sharedMesh { get => mesh; set => mesh = value; }
     }
 
     /// <summary>Its arrays are copied in and out, as Unity's are.</summary>

@@ -39,7 +39,8 @@ namespace UnityEngine
             return go as T;
         }
 
-        public static void Destroy(Object o) => Engine.Destroy(o);
+        // As in Unity, the object goes at the end of the frame.
+        public static void Destroy(Object o) => Destroy(o, 0);
         public static void Destroy(Object o, float t) => Engine.doomed.Add((o, Time.time + t));
         public static void DestroyImmediate(Object o) => Engine.Destroy(o);
         public static void DontDestroyOnLoad(Object o) => ((GameObject)o).kept = true;

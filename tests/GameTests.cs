@@ -43,9 +43,12 @@ public class GameTests
         Assert.Equal("18", gm.carHpText.text);
         Assert.Equal(0.9f, gm.carHpSlider.value, 3);
         Assert.Equal("play", gm.carAni.lastTrigger);
-        Assert.Equal(1.02f - (1.02f - 0.3f) / 18 * 2, destroyPlatform.Instance.transform.position.y, 3);
+        Assert.Equal(1.02f - (1.02f - 0.3f) / 20 * 2, destroyPlatform.Instance.transform.position.y, 3);
         Play.Do("wait 0.5");
         Assert.Equal(1, Play.Count("fxHit"));
+        Play.Start(("levelAtk", 1));
+        Play.Do("tap 6");
+        Assert.Equal(0.3f + (1.02f - 0.3f) * 2 / 20, destroyPlatform.Instance.transform.position.y, 3);
     }
 
     [Fact]
@@ -78,7 +81,7 @@ public class GameTests
         Play.Start();
         Assert.Equal(1.02f, Program.Height(), 3);
         Play.Do("tap 2");
-        Assert.True(Program.Height() < 1.02f - (1.02f - 0.3f) / 18 * 2);
+        Assert.True(Program.Height() < 1.02f - (1.02f - 0.3f) / 20 * 2);
         Vector3[] vertices = GameObject.FindGameObjectWithTag("objPoint").GetComponent<MeshFilter>().mesh.vertices;
         Assert.DoesNotContain(vertices, v => v.y == 0.75f);
         Assert.Equal(12, vertices.Count(v => v.y == -0.75f));
@@ -112,6 +115,7 @@ public class GameTests
         Assert.Equal(2, PlayerPrefs.GetInt("level"));
         Assert.Equal("40", gm.carHpText.text);
         Assert.Equal(1, Play.Count("car-1") + Play.Count("car-2"));
+        Assert.Equal(GameObject.FindGameObjectsWithTag("objPoint"), gm.mme.Select(m => m.gameObject));
     }
 
     [Fact]
@@ -119,6 +123,11 @@ public class GameTests
     {
         gameManage gm = Play.Start(("level", 4), ("scoreLevel", 4), ("car-2", 1), ("car-3", 1));
         Assert.Equal("80", gm.carHpText.text);
+        Assert.Equal(1, Play.Count("car-1") + Play.Count("car-2") + Play.Count("car-3"));
+        gm = Play.Start(("level", 9), ("scoreLevel", 10), ("levelAtk", 20), ("car-2", 1), ("car-3", 1));
+        Play.Do("tap 4", "wait 1.1");
+        Assert.Equal(9, PlayerPrefs.GetInt("level"));
+        Assert.Equal("180", gm.carHpText.text);
         Assert.Equal(1, Play.Count("car-1") + Play.Count("car-2") + Play.Count("car-3"));
     }
 
