@@ -46,7 +46,7 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh;
-        public Mesh sharedMesh { get => mesh; set => mesh = value; }
+        public Mesh sharedMesh => mesh;
     }
 
     /// <summary>Its arrays are copied in and out, as Unity's are.</summary>
