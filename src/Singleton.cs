@@ -4,7 +4,7 @@ using UnityEngine;
 /// 支持继承的单利模式
 /// </summary>
 /// <typeparam name="T"></typeparam>
-public class LorneRia<T> : ISingleton where T : ISingleton, new()
+public class Singleton<T> : ISingleton where T : ISingleton, new()
 {
     static private T _instance;
 
