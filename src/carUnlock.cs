@@ -14,9 +14,9 @@ public class carUnlock : MonoBehaviour
         string carName = this.name;
         // An unset key reads 0, so the unlock scene loads only the first time this car appears.
         // The flag is written before leaving.
-        if (PlayerPrefs.GetInt(""+carName) == 0)
+        if (PlayerPrefs.GetInt(carName) == 0)
         {          
-            PlayerPrefs.SetInt("" + carName, 1);
+            PlayerPrefs.SetInt(carName, 1);
             PlayerPrefs.SetInt("unlockShow", carNum);
             SceneManager.LoadScene("carUnlock");
         }

@@ -27,7 +27,7 @@ public class createCar : SingletonMonoBehavior<createCar>
             carTempNum = UnityEngine.Random.Range(1,carCount+1);
         }
         // Prefabs are loaded as car/car-N, with N starting at 1.
-        carTemp = Instantiate(Resources.Load("car/car-" + (carTempNum)) as GameObject,carPoint.position,carPoint.rotation) as GameObject;
+        carTemp = Instantiate(Resources.Load("car/car-" + carTempNum) as GameObject,carPoint.position,carPoint.rotation);
         carCheck();
     }
 
@@ -84,7 +84,7 @@ public class createCar : SingletonMonoBehavior<createCar>
         {
             DestroyImmediate(carTemp);
         }
-        carTemp = Instantiate(Resources.Load("car/carSpecial") as GameObject, carPoint.position, carPoint.rotation) as GameObject;
+        carTemp = Instantiate(Resources.Load("car/carSpecial") as GameObject, carPoint.position, carPoint.rotation);
         carCheck();
     }
 }

@@ -79,8 +79,8 @@ public class gameManage : SingletonMonoBehavior<gameManage>
     void Start()
     {
         soundState = PlayerPrefs.GetInt("Sound", 1);
-        SingletonMonoBehavior<soundResources>.Instance.ChangeBtnState();
-        SingletonMonoBehavior<soundResources>.Instance.ChangeBgVolume();
+        soundResources.Instance.ChangeBtnState();
+        soundResources.Instance.ChangeBgVolume();
 
         levelAtk = PlayerPrefs.GetInt("levelAtk");
 
@@ -105,7 +105,7 @@ public class gameManage : SingletonMonoBehavior<gameManage>
 
         // carUnlockLevel is indexed by level, so it needs an entry for every level reached.
         unlockText.text = carUnlockLevel[level] + "级解锁新车";
-        SingletonMonoBehavior<createCar>.Instance.carCount = carCount;
+        createCar.Instance.carCount = carCount;
         // begin sets finishDO, which blocks attacks until createCarOver runs.
         StartCoroutine(begin(0));
         StartCoroutine(createHelperStart());
@@ -237,7 +237,7 @@ public class gameManage : SingletonMonoBehavior<gameManage>
         for (int i = 0; i < count; i++)
         {
             coin temp = Instantiate(Resources.Load("coin") as GameObject, new Vector3(0, 1f, 0), Quaternion.identity).GetComponent<coin>();
-            temp.GetComponent<coin>().specialCarDO = specialCarDO;
+            temp.specialCarDO = specialCarDO;
         }
     }
 
@@ -262,7 +262,7 @@ public class gameManage : SingletonMonoBehavior<gameManage>
         }
         // The old car's editors are dropped, and the next car registers its own.
         mme.Clear();
-        Transform temp1 = Instantiate(Resources.Load("fxBreak") as GameObject, new Vector3(0, 0, 0), Quaternion.identity).transform;
+        Instantiate(Resources.Load("fxBreak") as GameObject, Vector3.zero, Quaternion.identity);
 
         // Reaching the unlock score advances level, up to the table's last entry, and shows the new
         // car next. Otherwise a random unlocked car is shown.
@@ -448,8 +448,7 @@ public class gameManage : SingletonMonoBehavior<gameManage>
     {
         // Displayed price is floor(piece * (level + 1) * 1.5). For example, piece 20 at level 2
         // gives 90.
-        int temp = Mathf.FloorToInt(piece * (level + 1)*1.5f);
-        return temp;
+        return Mathf.FloorToInt(piece * (level + 1)*1.5f);
     }
 
     void pieceCheckOne(int piece, GameObject btnObj)

@@ -9,7 +9,7 @@ public class gameManageCarUnlock : MonoBehaviour
     {
         // unlockShow is the car number written by carUnlock before loading this scene.
         int temp = PlayerPrefs.GetInt("unlockShow");
-        GameObject carTemp = Instantiate(Resources.Load("car/car-" + temp) as GameObject, carUnlockPoint.position, carUnlockPoint.rotation) as GameObject;
+        GameObject carTemp = Instantiate(Resources.Load("car/car-" + temp) as GameObject, carUnlockPoint.position, carUnlockPoint.rotation);
         carTemp.transform.SetParent(carUnlockPoint);
 
     }
