@@ -80,7 +80,7 @@ public class coin : MonoBehaviour
         Transform cointext = Instantiate(cointextPre).transform;
         cointext.SetParent(cointextPre.transform.parent);
         cointext.localPosition = ans;
-        cointext.localScale = new Vector3(1,1,1);
+        cointext.localScale = Vector3.one;
         cointext.gameObject.AddComponent(typeof(existTime));
         cointext.GetComponent<existTime>().eTime = 0.25f;
         if (specialCarDO)
